@@ -10,7 +10,7 @@ namespace X.Tools
     /// 实现了一个静态泛型的单例模式
     /// 类的特性：私有的构造函数，可以通过这个特性来控制对象在内存中是否会产生多个实例
     /// </summary>
-    public static class Singleton<T> where T : class
+    public static class XSingleton<T> where T : class
     {
         private static T _instance;
 
