@@ -70,7 +70,7 @@ public class HomeUI : UIBase
         {
             // The task parameter is the dropdown's visible caption, so the server receives the
             // person's displayed name, not the Id kept in persionsInfos.
-            var xxx = "http://203.0.113.10/threshold/altPersions?task=" + personnelDropdown.captionText.text;
+            var xxx = ServerSetting.Address + "/threshold/altPersions?task=" + personnelDropdown.captionText.text;
 
             C_UnityWebRequest.Instance.Get(xxx, (UnityWebRequest webRequest) =>
             {
@@ -181,7 +181,7 @@ public class HomeUI : UIBase
     public void OpenWarningInfo()
     {
         // The detail panel opens only when the server reports a task other than "normal".
-        C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectFlCus", (UnityWebRequest webRequest) =>
+        C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectFlCus", (UnityWebRequest webRequest) =>
         {
             if (webRequest.responseCode == 200)
             {
@@ -237,7 +237,7 @@ public class HomeUI : UIBase
     /// </summary>
     void GetWarningListData()
     {
-        C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectDeptstat", (UnityWebRequest webRequest) =>
+        C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectDeptstat", (UnityWebRequest webRequest) =>
         {
             if (webRequest.responseCode == 200)
             {
@@ -261,7 +261,7 @@ public class HomeUI : UIBase
             }
         });
 
-        C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectPersions", (UnityWebRequest webRequest) =>
+        C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectPersions", (UnityWebRequest webRequest) =>
         {
             if (webRequest.responseCode == 200)
             {
@@ -287,7 +287,7 @@ public class HomeUI : UIBase
     void GetInfoNetData()
     {
 
-        C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectDeptstat", (UnityWebRequest webRequest) =>
+        C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectDeptstat", (UnityWebRequest webRequest) =>
         {
             if (webRequest.responseCode == 200)
             {
@@ -320,7 +320,7 @@ public class HomeUI : UIBase
         });
 
         //获取可指派人员数据
-        C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectPersions", (UnityWebRequest webRequest) =>
+        C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectPersions", (UnityWebRequest webRequest) =>
         {
             if (webRequest.responseCode == 200)
             {
@@ -394,7 +394,7 @@ public class HomeUI : UIBase
     /// </summary>
     public void GetWarningInfo()
     {
-        C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectFlCus", (UnityWebRequest webRequest) =>
+        C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectFlCus", (UnityWebRequest webRequest) =>
         {
             if (webRequest.responseCode == 200)
             {
@@ -404,7 +404,7 @@ public class HomeUI : UIBase
                 if (root["task"].ToString() == "normal")
                 {
                     Debug.Log("无数据");
-                    C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectDeptstat", (UnityWebRequest webStatusRequest) =>
+                    C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectDeptstat", (UnityWebRequest webStatusRequest) =>
                     {
                         if (webStatusRequest.responseCode == 200)
                         {
@@ -432,7 +432,7 @@ public class HomeUI : UIBase
     /// </summary>
     public void GetWarningTitle()
     {
-        C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectDeptstat", (UnityWebRequest webRequest) =>
+        C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectDeptstat", (UnityWebRequest webRequest) =>
         {
             if (webRequest.responseCode == 200)
             {

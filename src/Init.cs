@@ -21,7 +21,7 @@ public class Init : UIBase
     }
     void CheckPush()
     {
-        C_UnityWebRequest.Instance.Get("http://203.0.113.10/threshold/selectFlCus", (UnityWebRequest webRequest) =>
+        C_UnityWebRequest.Instance.Get(ServerSetting.Address + "/threshold/selectFlCus", (UnityWebRequest webRequest) =>
         {
             if (webRequest.responseCode == 200)
             {
