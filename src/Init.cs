@@ -13,6 +13,7 @@ public class Init : UIBase
     int i = 0;
     private void Start()
     {
+        XSingleton<UIManager>.Create();
         //加载主页面
         XSingleton<UIManager>.Instance.GetUI<HomeUI>().Appear();
         // Checks once a second and stops for good at the first "abnormal" response. Nothing shown
