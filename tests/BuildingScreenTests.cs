@@ -7,7 +7,11 @@ using Xunit;
 /// <summary>Jobs 12 and 13: the leasing screen.</summary>
 public class LeasingTests : SceneTest
 {
-    public LeasingTests() => Do("wait 0.05", "click LessPanelButton", "wait 0.05");
+    public LeasingTests()
+    {
+        Start();
+        Do("wait 0.05", "click LessPanelButton", "wait 0.05");
+    }
 
     [Fact]
     public void IncomeOrTotalShowsItsPanelsResetsTheFloorAndRedraws()
@@ -45,6 +49,8 @@ public class LeasingTests : SceneTest
 /// <summary>Job 14: the monitoring screen.</summary>
 public class MonitoringTests : SceneTest
 {
+    public MonitoringTests() => Start();
+
     [Fact]
     public void BuildingAndFloorSetTheTitle()
     {
@@ -62,6 +68,8 @@ public class MonitoringTests : SceneTest
 /// <summary>Job 15: the parking screen.</summary>
 public class ParkingTests : SceneTest
 {
+    public ParkingTests() => Start();
+
     static readonly string[] Ratios = { "User", "VIP", "Fix", "Other" };
 
     [Fact]
@@ -80,6 +88,8 @@ public class ParkingTests : SceneTest
 /// <summary>Job 16: the service screen.</summary>
 public class ServiceTests : SceneTest
 {
+    public ServiceTests() => Start();
+
     [Fact]
     public void EachBuildingShowsItsTotalRatesAndGraphs()
     {

@@ -5,7 +5,11 @@ using DG.Tweening;
 /// <summary>Jobs 9, 10 and 11: the energy screen.</summary>
 public class EnergyTests : SceneTest
 {
-    public EnergyTests() => Do("wait 0.05", "click EnergyManagementUIButton", "wait 0.05");
+    public EnergyTests()
+    {
+        Start();
+        Do("wait 0.05", "click EnergyManagementUIButton", "wait 0.05");
+    }
 
     [Fact]
     public void TypeAndBuildingChooseTitlesTotalsLogoAndData()

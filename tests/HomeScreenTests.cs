@@ -5,6 +5,8 @@ using Xunit;
 /// <summary>Jobs 2, 3 and 8: the home screen's tabs and its way to every screen and back.</summary>
 public class HomeScreenTests : SceneTest
 {
+    public HomeScreenTests() => Start();
+
     [Fact]
     public void DataTabsShowTheirPanelWithAWhiteLabel()
     {

@@ -9,7 +9,7 @@ using Xunit;
 public abstract class SceneTest
 {
     /// <param name="server">The alarm server; by default a loopback port that nothing answers.</param>
-    protected SceneTest(string server = null)
+    protected static void Start(string server = null)
     {
         ServerSetting.Address = server ?? "http://127.0.0.1:" + LoopbackServer.FreePort();
         Host.Start();
