@@ -271,7 +271,7 @@ public class HomeUI : UIBase
                 {
                     if (Persion[i]["task"].ToString() == "busy")
                     {
-                        for (int n = 0; i < WarningDataListDatas.Length; ++i)
+                        for (int n = 0; n < WarningDataListDatas.Length; ++n)
                         {
                             WarningDataListDatas[n].NameText.text = Persion[i]["personnel"].ToString();
                         }

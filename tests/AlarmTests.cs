@@ -122,4 +122,12 @@ public class AlarmTests : SceneTest, IDisposable
         Do("click CloseWarningListButton");
         Assert.True(Shown("HomePanel") && !Shown("WarningListGameObject"));
     }
+
+    [Fact]
+    public void ListNamesTheBusyPersonOnEveryRow()
+    {
+        Start("abnormal", "assigned", "张伟*,李娜");
+        Do("click OpenWarningListButton");
+        Assert.True(Frames.Until(() => Rows.All(row => Find<WarningData>(row).NameText.text == "张伟")));
+    }
 }
