@@ -45,13 +45,13 @@ public static class Host
             case "show":
                 Show(canvas.transform, 0, output);
                 break;
-            case "wait":
+            case "wait" when double.TryParse(words.ElementAtOrDefault(1), NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds):
                 Stopwatch clock = Stopwatch.StartNew();
                 do
                 {
                     PlayerLoop.Step();
                     Thread.Sleep(10);
-                } while (clock.Elapsed.TotalSeconds < double.Parse(words[1], CultureInfo.InvariantCulture));
+                } while (clock.Elapsed.TotalSeconds < seconds);
                 break;
             case "click" when target?.GetComponent<Toggle>() is Toggle toggle:
                 toggle.OnPointerClick();
@@ -59,8 +59,8 @@ public static class Host
             case "click" when target?.GetComponent<Button>() is Button button:
                 button.OnPointerClick();
                 break;
-            case "select" when target?.GetComponent<Dropdown>() is Dropdown dropdown && words.Length > 2:
-                dropdown.value = int.Parse(words[2]);
+            case "select" when target?.GetComponent<Dropdown>() is Dropdown dropdown && int.TryParse(words.ElementAtOrDefault(2), out int index):
+                dropdown.value = index;
                 break;
             default:
                 output.WriteLine("cannot do: " + line);

@@ -21,6 +21,4 @@ static class Frames
         }
         return true;
     }
-
-    public static void Run(double seconds) => Until(() => false, seconds);
 }

@@ -71,7 +71,7 @@ public class WebRequestTests : IDisposable
         web.GetAudioClip(server.Url + "missing.wav", clips.Add);
         web.GetAudioClip(server.Url + "alarm.wav", clips.Add);
         Assert.True(Frames.Until(() => server.Requests.Count == 2 && clips.Count == 1));
-        Frames.Run(0.3);
+        Frames.Until(() => false, 0.3);
         Assert.Equal("body of /alarm.wav", Encoding.UTF8.GetString(Assert.Single(clips).data));
     }
 
