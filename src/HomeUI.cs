@@ -194,12 +194,13 @@ public class HomeUI : UIBase
                 {
                     this.HomePanel.SetActive(false);
                     infoGameObject.SetActive(true);
+                    // Polling starts only once the panel opens, and a repeat already running is
+                    // replaced, so opening twice keeps one; CloseWarningInfo stops it.
+                    CancelInvoke("GetInfoNetData");
+                    InvokeRepeating("GetInfoNetData", 0, 0.1f);
                 }
             }
         });
-        // Polling starts whatever the response says. Calling this twice schedules a second repeat,
-        // and CancelInvoke in CloseWarningInfo stops every repeat with this name.
-        InvokeRepeating("GetInfoNetData", 0, 0.1f);
     }
 
     /// <summary>

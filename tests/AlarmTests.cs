@@ -68,6 +68,7 @@ public class AlarmTests : SceneTest, IDisposable
         Start("normal", "untreated");
         Do("click OpenWarningInfoButton", "wait 0.5");
         Assert.True(Shown("HomePanel") && !Shown("infoGameObject"));
+        Assert.False(Find<HomeUI>("HomeUI").IsInvoking("GetInfoNetData"));
 
         Data("abnormal", "untreated");
         Do("click OpenWarningInfoButton");
