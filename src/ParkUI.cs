@@ -97,9 +97,7 @@ public class ParkUI : UIBase
                         switch (CurrentBuildingType)
                         {
                             case BuildingType.Park:
-                                // The park overview reached through a floor toggle reads "总概况",
-                                // while the building switch sets "园区总概况".
-                                TitleText.text = "总概况";
+                                TitleText.text = "园区总概况";
                                 break;
                             case BuildingType.A:
                                 TitleText.text = "A楼总概况";
@@ -183,11 +181,11 @@ public class ParkUI : UIBase
     private void RandomData()
     {
         //随机总停车位
-        TotalParking.text = UnityEngine.Random.Range(5000f, 8000f).ToString();
+        TotalParking.text = UnityEngine.Random.Range(5000, 8000).ToString();
         //随机已使用停车
-        UserParking.text = UnityEngine.Random.Range(5000f, 8000f).ToString();
+        UserParking.text = UnityEngine.Random.Range(5000, 8000).ToString();
         //随机闲置停车
-        IdleParking.text = UnityEngine.Random.Range(5000f, 8000f).ToString();
+        IdleParking.text = UnityEngine.Random.Range(5000, 8000).ToString();
 
         //随机车位统计数据
         float UserRand = UnityEngine.Random.Range(0f, 1f);
@@ -203,6 +201,10 @@ public class ParkUI : UIBase
         float FixRand = UnityEngine.Random.Range(0f, 1f);
         FixRoatImage.DOFillAmount(FixRand, 0.5f);
         FixRoatText.text = Convert.ToInt32(FixRand * 100) + "%";
+
+        float TempRand = UnityEngine.Random.Range(0f, 1f);
+        TempRoatImage.DOFillAmount(TempRand, 0.5f);
+        TempRoatText.text = Convert.ToInt32(TempRand * 100) + "%";
 
         float OtherRand = UnityEngine.Random.Range(0f, 1f);
         OtherRoatImage.DOFillAmount(OtherRand, 0.5f);

@@ -80,6 +80,7 @@ public class ParkingTests : SceneTest
         Do("click BBuildingToggle", "click FloorNumberToggle3");
         Assert.Equal("B楼B3层", Text("TitleText"));
         Assert.NotEqual(total, Text("TotalParking"));
+        Assert.All(new[] { "TotalParking", "UserParking", "IdleParking" }, count => Assert.True(int.TryParse(Text(count), out _)));
         foreach (string ratio in Ratios)
             Assert.Equal(Convert.ToInt32(Find<Image>(ratio + "RoatImage").fillAmount * 100) + "%", Text(ratio + "RoatText"));
     }
