@@ -150,6 +150,7 @@ public class C_UnityWebRequest : MonoBehaviour
         }
         if (actionResult != null)
             actionResult(t);
+        uwr.Dispose();
     }
 
     ///<summary>
@@ -160,8 +161,8 @@ public class C_UnityWebRequest : MonoBehaviour
     private IEnumerator _GetAssetBundle(string url, Action<AssetBundle> actionResult)
     {
         UnityWebRequest www = new UnityWebRequest(url);
-        // uint.MaxValue as CRC tells Unity not to enforce a CRC check on the downloaded bundle.
-        DownloadHandlerAssetBundle handler = new DownloadHandlerAssetBundle(www.url, uint.MaxValue);
+        // A CRC of 0 tells Unity not to enforce a CRC check on the downloaded bundle.
+        DownloadHandlerAssetBundle handler = new DownloadHandlerAssetBundle(www.url, 0);
         www.downloadHandler = handler;
         yield return www.SendWebRequest();
         AssetBundle bundle = null;
@@ -172,6 +173,7 @@ public class C_UnityWebRequest : MonoBehaviour
         }
         if (actionResult != null)
             actionResult(bundle);
+        www.Dispose();
     }
     #endregion
 
@@ -252,6 +254,7 @@ public class C_UnityWebRequest : MonoBehaviour
             res = false;
         if (actionResult != null)
             actionResult(res);
+        uwr.Dispose();
     }
     #endregion
 }

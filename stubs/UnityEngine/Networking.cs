@@ -176,11 +176,12 @@ namespace UnityEngine.Networking
 
     public class DownloadHandlerAssetBundle : DownloadHandler
     {
-        public DownloadHandlerAssetBundle(string url, uint crc)
-        {
-        }
+        readonly uint crc;
 
-        public AssetBundle assetBundle => new AssetBundle { data = data };
+        public DownloadHandlerAssetBundle(string url, uint crc) => this.crc = crc;
+
+        /// <summary>As in Unity, a nonzero crc must match the data's CRC-32, or no bundle is loaded.</summary>
+        public AssetBundle assetBundle => crc != 0 && data != null && System.IO.Hashing.Crc32.HashToUInt32(data) != crc ? null : new AssetBundle { data = data };
     }
 
     public class DownloadHandlerAudioClip : DownloadHandler
