@@ -333,22 +333,21 @@ public class EnergyManagementUI : UIBase
                 switch (buildingType)
                 {
                     case BuildingType.ABuilding:
-                        // The totals are fixed text; public plus private equals the total only for
-                        // some entries, for example 546 + 2000 = 2546 but 1046 + 3500 = 4546, not
-                        // 4552.
+                        // The totals are fixed text; public plus private equals the total, for
+                        // example 546 + 2000 = 2546.
                         TotalDataText.text = "2546.00";
                         PublictotalDataText.text = "546";
                         PrivatetotalDataText.text = "2000";
                         ChangeGraphData(MonthGraph.lineSeries[0].GetComponent<WMG_Series>(), MonthElectricityA);
                         break;
                     case BuildingType.BBuilding:
-                        TotalDataText.text = "2006.00";
+                        TotalDataText.text = "2000.00";
                         PublictotalDataText.text = "500";
                         PrivatetotalDataText.text = "1500";
                         ChangeGraphData(MonthGraph.lineSeries[0].GetComponent<WMG_Series>(), MonthElectricityB);
                         break;
                     case BuildingType.ParkBuilding:
-                        TotalDataText.text = "4552.00";
+                        TotalDataText.text = "4546.00";
                         PublictotalDataText.text = "1046";
                         PrivatetotalDataText.text = "3500";
                         ChangeGraphData(MonthGraph.lineSeries[0].GetComponent<WMG_Series>(), MonthElectricityPark);

@@ -18,7 +18,7 @@ public class EnergyTests : SceneTest
         var parkArea = Points("AreaLineGraph");
         Assert.Equal(12, parkElectricity.Count);
         Assert.All(parkElectricity, p => Assert.InRange(p.y, 1000, 2499));
-        Assert.Equal("4552.00", Text("TotalDataText"));
+        Assert.Equal("4546.00", Text("TotalDataText"));
 
         Do("click WaterToggle");
         Assert.Equal(("年度水消耗总况", "吨", "5681.00", "681", "5000"), (Text("TotalTitleText"), Text("UnitText"), Text("TotalDataText"), Text("PublictotalDataText"), Text("PrivatetotalDataText")));
