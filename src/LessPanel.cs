@@ -249,7 +249,9 @@ public class LessPanel : UIBase
 			}
 
 			//处理剩余字符串
-			numStr += NumberToChinese(int.Parse(_number.Substring(1, _number.Length - 1)));
+			int rest = int.Parse(_number.Substring(1, _number.Length - 1));
+			if (rest != 0)
+				numStr += NumberToChinese(rest);
 		}
 
 		return numStr;

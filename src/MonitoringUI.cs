@@ -177,7 +177,9 @@ public class MonitoringUI : UIBase
                     res = res + "";
                     break;
             }
-            res += NumberToChinese(int.Parse(str.Substring(1, str.Length - 1)));
+            int rest = int.Parse(str.Substring(1, str.Length - 1));
+            if (rest != 0)
+                res += NumberToChinese(rest);
         }
         return res;
     }
