@@ -70,9 +70,9 @@ public class HomeUI : UIBase
         {
             // The task parameter is the dropdown's visible caption, so the server receives the
             // person's displayed name, not the Id kept in persionsInfos.
-            var xxx = ServerSetting.Address + "/threshold/altPersions?task=" + personnelDropdown.captionText.text;
+            var url = ServerSetting.Address + "/threshold/altPersions?task=" + personnelDropdown.captionText.text;
 
-            C_UnityWebRequest.Instance.Get(xxx, (UnityWebRequest webRequest) =>
+            C_UnityWebRequest.Instance.Get(url, (UnityWebRequest webRequest) =>
             {
                 if (webRequest.responseCode == 200)
                 {
