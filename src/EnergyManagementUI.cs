@@ -188,14 +188,14 @@ public class EnergyManagementUI : UIBase
                 // to about 34% alpha.
                 EnterpriseImage.color = new Color(0.01176471F, 0.2431373F, 0.8705882F, 1);
                 IndustryImage.color = new Color(0.01176471f, 0.2431373f, 0.8705882f, 0.34117648f);
-                CurrentDataType = EnergyManagementUI.EnterpriseOrIndustry.Enterprise;
+                CurrentDataType = EnterpriseOrIndustry.Enterprise;
                 
             }
             else
             {
                 EnterpriseImage.color = new Color(0.01176471f, 0.2431373f, 0.8705882f, 0.34117648f);
                 IndustryImage.color = new Color(0.01176471F, 0.2431373F, 0.8705882F, 1);
-                CurrentDataType = EnergyManagementUI.EnterpriseOrIndustry.Industry;
+                CurrentDataType = EnterpriseOrIndustry.Industry;
 
             }
             UpdataAreaLineGraphData();
@@ -229,13 +229,13 @@ public class EnergyManagementUI : UIBase
         float[] Data = new float[6];
         switch (CurrentEnergyType)
         {
-            case EnergyManagementUI.EnergyType.Electricity:
+            case EnergyType.Electricity:
                 switch (CurrentBuilding)
                 {
                     case BuildingType.ABuilding:
                         switch (CurrentDataType)
                         {
-                            case EnergyManagementUI.EnterpriseOrIndustry.Enterprise:
+                            case EnterpriseOrIndustry.Enterprise:
                                 Data = Enterprise_Electricity_A;
                                 break;
                             case EnterpriseOrIndustry.Industry:
@@ -246,7 +246,7 @@ public class EnergyManagementUI : UIBase
                     case BuildingType.BBuilding:
                         switch (CurrentDataType)
                         {
-                            case EnergyManagementUI.EnterpriseOrIndustry.Enterprise:
+                            case EnterpriseOrIndustry.Enterprise:
                                 Data = Enterprise_Electricity_B;
                                 break;
                             case EnterpriseOrIndustry.Industry:
@@ -270,7 +270,7 @@ public class EnergyManagementUI : UIBase
                 }
                 break;
 
-            case EnergyManagementUI.EnergyType.Water:
+            case EnergyType.Water:
                 switch (CurrentBuilding)
                 {
                     case BuildingType.ABuilding:

@@ -124,13 +124,13 @@ public class LessPanel : UIBase
 					{
 						switch (CurrentBuildingType)
 						{
-							case LessPanel.BuildingType.Park:
+							case BuildingType.Park:
 								TitleText.text = "园区总概况";
 								break;
-							case LessPanel.BuildingType.A:
+							case BuildingType.A:
 								TitleText.text = "A楼总概况";
 								break;
-							case LessPanel.BuildingType.B:
+							case BuildingType.B:
 								TitleText.text = "B楼总概况";
 								break;
 							default:
@@ -144,13 +144,13 @@ public class LessPanel : UIBase
 
 						switch (CurrentBuildingType)
 						{
-							case LessPanel.BuildingType.Park:
+							case BuildingType.Park:
 								break;
-							case LessPanel.BuildingType.A:
-								s = ("A楼");
+							case BuildingType.A:
+								s = "A楼";
 								break;
-							case LessPanel.BuildingType.B:
-								s = ("B楼");
+							case BuildingType.B:
+								s = "B楼";
 								break;
 							default:
 								break;
@@ -264,17 +264,17 @@ public class LessPanel : UIBase
 			switch (toggle.name)
 			{
 				case "ParkBuildingToggle":
-					CurrentBuildingType = LessPanel.BuildingType.Park;
+					CurrentBuildingType = BuildingType.Park;
 					FloorToggle.gameObject.SetActive(false);
 					TitleText.text = "园区总概况";
 					break;
 				case "ABuildingToggle":
-					CurrentBuildingType = LessPanel.BuildingType.A;
+					CurrentBuildingType = BuildingType.A;
 					FloorToggle.gameObject.SetActive(true);
 					TitleText.text = "A楼总概况";
 					break;
 				case "BBuildingToggle":
-					CurrentBuildingType = LessPanel.BuildingType.B;
+					CurrentBuildingType = BuildingType.B;
 					FloorToggle.gameObject.SetActive(true);
 					TitleText.text = "B楼总概况";
 					break;
