@@ -10,7 +10,6 @@ using UnityEngine.UI;
 /// </summary>
 public class Init : UIBase
 {
-    int i = 0;
     private void Start()
     {
         XSingleton<UIManager>.Create();

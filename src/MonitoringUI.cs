@@ -111,7 +111,6 @@ public class MonitoringUI : UIBase
         OnClickBuildingTypeToggle(true, BuildingTypeToggles[0]);
     }
 
-    static Dictionary<string, int> fj;
     /// <summary>
     /// 数字转换为中文
     /// </summary>
