@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 and 4 to 7: the alarm, against the server replacement on loopback with the test's own data.</summary>
+/// <summary>The alarm, against the server replacement on loopback with the test's own data.</summary>
 public class AlarmTests : SceneTest, IDisposable
 {
     static readonly string[] Rows = { "WarningDataListDatas0", "WarningDataListDatas1", "WarningDataListDatas2" };

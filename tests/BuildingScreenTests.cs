@@ -4,7 +4,7 @@ using DG.Tweening;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12 and 13: the leasing screen.</summary>
+/// <summary>The leasing screen.</summary>
 public class LeasingTests : SceneTest
 {
     public LeasingTests()
@@ -46,7 +46,7 @@ public class LeasingTests : SceneTest
     }
 }
 
-/// <summary>Job 14: the monitoring screen.</summary>
+/// <summary>The monitoring screen.</summary>
 public class MonitoringTests : SceneTest
 {
     public MonitoringTests() => Start();
@@ -65,7 +65,7 @@ public class MonitoringTests : SceneTest
     }
 }
 
-/// <summary>Job 15: the parking screen.</summary>
+/// <summary>The parking screen.</summary>
 public class ParkingTests : SceneTest
 {
     public ParkingTests() => Start();
@@ -86,7 +86,7 @@ public class ParkingTests : SceneTest
     }
 }
 
-/// <summary>Job 16: the service screen.</summary>
+/// <summary>The service screen.</summary>
 public class ServiceTests : SceneTest
 {
     public ServiceTests() => Start();

@@ -2,7 +2,7 @@ using Xunit;
 using UnityEngine.UI;
 using DG.Tweening;
 
-/// <summary>Jobs 9, 10 and 11: the energy screen.</summary>
+/// <summary>The energy screen.</summary>
 public class EnergyTests : SceneTest
 {
     public EnergyTests()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 2, 3 and 8: the home screen's tabs and its way to every screen and back.</summary>
+/// <summary>The home screen's tabs and its way to every screen and back.</summary>
 public class HomeScreenTests : SceneTest
 {
     public HomeScreenTests() => Start();

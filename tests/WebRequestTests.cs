@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
 
-/// <summary>Job 17: each public call of C_UnityWebRequest, on the frame loop, against a loopback server.</summary>
+/// <summary>Each public call of C_UnityWebRequest, on the frame loop, against a loopback server.</summary>
 public class WebRequestTests : IDisposable
 {
     readonly LoopbackServer server = new LoopbackServer();
